@@ -8,7 +8,7 @@ namespace EmployeeScreenMonitor.Setup;
 internal sealed class PasswordForm : Form
 {
     public string Password => _password.Text;
-    private readonly TextBox _password = new() { UseSystemPasswordChar = true, Dock = DockStyle.Fill };
+    private readonly TextBox _password = new() { UseSystemPasswordChar = true };
     public PasswordForm()
     {
         Text = "打开高级设置"; StartPosition = FormStartPosition.CenterParent; FormBorderStyle = FormBorderStyle.FixedDialog; MaximizeBox = false; MinimizeBox = false; ClientSize = new(360, 135);
